@@ -1,0 +1,47 @@
+namespace Syveren.Blogging
+{
+    /// <summary>
+    /// Plain holder for a link's title, address and kind. Nothing is validated, and the
+    /// parameterless constructor leaves all three fields at their defaults.
+    /// </summary>
+    class Link
+    {
+        #region Private Variables
+        private string title;
+        private string url;
+        private LinkType linkType;
+        #endregion
+
+        #region Public Properties
+        public Link()
+        {
+
+        }
+
+        public Link(string title, string url, LinkType linkType)
+        {
+            this.title = title;
+            this.url = url;
+            this.linkType = linkType;
+        }
+
+        public string Title
+        {
+            get { return this.title; }
+            set { this.title = value; }
+        }
+
+        public string Url
+        {
+            get { return this.url; }
+            set { this.url = value; }
+        }
+
+        public LinkType LinkType
+        {
+            get { return this.linkType; }
+            set { this.linkType = value; }
+        }
+        #endregion
+    }
+}
