@@ -2,6 +2,13 @@ using System.Collections.Generic;
 
 namespace Syveren.Blogging
 {
+	public enum OperationStatus { Success, Failed };
+
+	/// <summary>
+	/// The BlogClient call that produced a result.
+	/// </summary>
+	public enum Operation { GetBlogList, GetRecentPosts, GetCategories, InsertNewPost, EditPost, UploadImage, GetPost };
+
 	/// <summary>
 	/// Holds the result of a blog request.
 	/// </summary>

@@ -224,7 +224,7 @@ namespace Syveren.Blogging
         {
             // Pastes only when the clipboard holds a string. Any other format leaves the text
             // unchanged.
-            if (Clipboard.GetDataObject().GetDataPresent(typeof(String)))
+            if (Clipboard.ContainsText())
             {
                 this.categoryTextBox.SelectedText = (String)Clipboard.GetDataObject().GetData(typeof(String));
             }
@@ -293,7 +293,7 @@ namespace Syveren.Blogging
         {
             // Checked each time the menu opens, since the clipboard can change while the form is
             // open.
-            contextPaste.Enabled = Clipboard.GetDataObject().GetDataPresent(typeof(String));
+            contextPaste.Enabled = Clipboard.ContainsText();
         }
    }
 }

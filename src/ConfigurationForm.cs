@@ -134,7 +134,7 @@ namespace Syveren.Blogging
         private void Setup()
         {
             // Paste starts enabled only when the clipboard already holds a string.
-            contextPaste.Enabled = menuItemPaste.Enabled = Clipboard.GetDataObject().GetDataPresent( typeof( string ) );
+            contextPaste.Enabled = menuItemPaste.Enabled = Clipboard.ContainsText();
 
             // Each box records itself on focus; the edit menu works on whichever box was focused
             // last.
@@ -427,7 +427,7 @@ namespace Syveren.Blogging
 		private void PasteText()
 		{
 			// Paste does nothing unless the clipboard holds a string.
-			if( Clipboard.GetDataObject().GetDataPresent( typeof( string ) ) )
+			if( Clipboard.ContainsText() )
 				currentTextBox.SelectedText = (string)Clipboard.GetDataObject().GetData( typeof( string ) );
 		}
 
@@ -534,7 +534,7 @@ namespace Syveren.Blogging
 		/// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
 		private void contextMenu_Popup(object sender, System.EventArgs e)
 		{
-            contextPaste.Enabled = Clipboard.GetDataObject().GetDataPresent( typeof( string ) );
+            contextPaste.Enabled = Clipboard.ContainsText();
 		}
 
 		/// <summary>

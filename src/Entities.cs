@@ -438,14 +438,14 @@ namespace Syveren.Blogging
             //
             foreach(Link link in links)
             {
-                if(link.LinkType == Link.LINKTYPE.HREF)
+                if(link.LinkType == LinkType.Hyperlink)
                 {
                     // For a link, Title is the bracketed text as typed. The outer pair is stripped
                     // and inner brackets become angle brackets. Example: "[[b]x[/b]]" shows
                     // "<b>x</b>". A Title shorter than 2 characters makes Substring throw.
                     HTML = HTML.Replace(link.Title, string.Format("<a href=\"{0}\">{1}</a>", link.Url, link.Title.Substring(1, link.Title.Length-2).Replace("[", "<").Replace("]", ">")));
                 }
-                else // LINKTYPE.SRC
+                else // LinkType.Image
                 {
                     // For an image, Url holds the bracketed text as typed, and the outer
                     // characters are stripped to get the src. A trailing space follows each img

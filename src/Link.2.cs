@@ -4,7 +4,7 @@ namespace Syveren.Blogging
     /// Plain holder for a link's title, address and kind. Nothing is validated, and the
     /// parameterless constructor leaves all three fields at their defaults.
     /// </summary>
-    class Link
+    partial class Link
     {
         #region Private Variables
         private string title;
@@ -16,13 +16,6 @@ namespace Syveren.Blogging
         public Link()
         {
 
-        }
-
-        public Link(string title, string url, LinkType linkType)
-        {
-            this.title = title;
-            this.url = url;
-            this.linkType = linkType;
         }
 
         public string Title

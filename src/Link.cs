@@ -2,9 +2,15 @@ using System;
 
 namespace Syveren.Blogging
 {
-    public class Link
+    public enum LinkType { Hyperlink, Image };
+
+    /// <summary>
+    /// ContentToHtml expects the bracketed marker (Title for a link, Url for an image) to carry
+    /// its enclosing bracket characters, one at each end.
+    /// </summary>
+    public partial class Link
     {
-        public Link(string url, string title, LINKTYPE type)
+        public Link(string title, string url, LinkType type)
         {
             // Apostrophes are removed from both URL and title. A null url or title throws here.
             url = url.Replace("'", "");
@@ -12,15 +18,5 @@ namespace Syveren.Blogging
             this.Title = title.Replace("'", "");
             this.LinkType = type;
         }
-
-        public enum LINKTYPE { HREF, SRC };
-
-        /// <summary>
-        /// ContentToHtml expects these values to carry their enclosing bracket characters, one at
-        /// each end.
-        /// </summary>
-        public string Url;
-        public string Title;
-        public LINKTYPE LinkType;
     }
 }

@@ -228,7 +228,7 @@ namespace Syveren.Blogging
         {
             // Sets the starting state only. The context menu checks again on each Popup, but the
             // main-menu paste item is re-enabled only by a cut.
-            contextPaste.Enabled = menuItemPaste.Enabled = Clipboard.GetDataObject().GetDataPresent(typeof(String));
+            contextPaste.Enabled = menuItemPaste.Enabled = Clipboard.ContainsText();
 
             // Copy, cut, paste and select-all act on whichever text box last got focus, which is
             // tracked here.
@@ -259,7 +259,7 @@ namespace Syveren.Blogging
 
         private void PasteText()
         {
-            if (Clipboard.GetDataObject().GetDataPresent(typeof(String)))
+            if (Clipboard.ContainsText())
             {
                 this.currentTextBox.SelectedText = (String) Clipboard.GetDataObject().GetData(typeof(String));
             }
@@ -369,7 +369,7 @@ namespace Syveren.Blogging
 
         private void contextMenu_Popup(object sender, EventArgs e)
         {
-            contextPaste.Enabled = Clipboard.GetDataObject().GetDataPresent(typeof(String));
+            contextPaste.Enabled = Clipboard.ContainsText();
         }
    }
 }

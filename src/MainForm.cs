@@ -106,6 +106,7 @@ namespace Syveren.Blogging
 
 			this.blogManagerBindingSource.DataSource = manager.Weblogs;
 			this.blogEntryBindingSource.CurrentChanged += new EventHandler(blogEntryBindingSource_CurrentChanged);
+			this.comboBlog.BindingContext = this.BindingContext;
 			Setup();
 		}
 
@@ -250,7 +251,7 @@ namespace Syveren.Blogging
 		private void Setup()
 		{
 			// Paste is enabled only when the clipboard already holds a string at startup.
-			this.contextPaste.Enabled = this.menuItemPaste.Enabled = Clipboard.GetDataObject().GetDataPresent(typeof(string));
+			this.contextPaste.Enabled = this.menuItemPaste.Enabled = Clipboard.ContainsText();
 			// currentTextBox follows focus so Cut, Copy, Paste and Select All act on the box that
 			// last had it. Focusing the combo clears it, leaving no target.
 			this.bodyTextBox.GotFocus += delegate { this.currentTextBox = this.bodyTextBox; };
@@ -258,7 +259,7 @@ namespace Syveren.Blogging
 			this.comboBlog.GotFocus += delegate { this.currentTextBox = null; };
 			this.titleTextBox.Focus();
 
-			this.menuItemPaste.Enabled = Clipboard.GetDataObject().GetDataPresent(typeof(string));
+			this.menuItemPaste.Enabled = Clipboard.ContainsText();
 			if (this.manager.Weblogs.Count > 0)
 			{
 				if (manager.SavedConfig != null)
@@ -675,7 +676,7 @@ namespace Syveren.Blogging
 
 		private void PasteText()
 		{
-			if (Clipboard.GetDataObject().GetDataPresent(typeof(String)))
+			if (Clipboard.ContainsText())
 			{
 				this.currentTextBox.SelectedText = (string)Clipboard.GetDataObject().GetData(typeof(String));
 			}
@@ -933,7 +934,7 @@ namespace Syveren.Blogging
 
 		private void menuEdit_Popup(object sender, EventArgs e)
 		{
-			this.menuItemPaste.Enabled = Clipboard.GetDataObject().GetDataPresent(typeof(String));
+			this.menuItemPaste.Enabled = Clipboard.ContainsText();
 			// Copy, cut and select-all need a focused text box.
 			this.menuItemCopy.Enabled = this.menuItemCut.Enabled = this.menuItemAll.Enabled = this.titleTextBox.Focused | this.bodyTextBox.Focused;
 			this.menuInsertImage.Enabled = Weblog.Current != null && BlogClient.Current != null && BlogClient.Current.CanUploadImages;
@@ -985,7 +986,7 @@ namespace Syveren.Blogging
 
 		private void contextMenu_Popup(object sender, EventArgs e)
 		{
-			this.contextPaste.Enabled = Clipboard.GetDataObject().GetDataPresent(typeof(String));
+			this.contextPaste.Enabled = Clipboard.ContainsText();
 			if (!this.bodyTextBox.Focused)
 			{
 				this.contextBold.Enabled = this.contextUnderline.Enabled = this.contextItalic.Enabled = this.contextParagraph.Enabled = false;

@@ -348,7 +348,7 @@ namespace Syveren.Blogging
 		private void PasteText()
 		{
 			// Paste does nothing unless the clipboard holds a string.
-			if (Clipboard.GetDataObject().GetDataPresent(typeof(string)))
+			if (Clipboard.ContainsText())
 			{
 				this.urlTextBox.SelectedText = (string)Clipboard.GetDataObject().GetData(typeof(string));
 			}
@@ -469,7 +469,7 @@ namespace Syveren.Blogging
 		private void contextMenu_Popup(object sender, EventArgs e)
 		{
 			// Check if text is in the clipboard and enable Paste menu item accordingly
-			this.contextPaste.Enabled = Clipboard.GetDataObject().GetDataPresent(typeof(string));
+			this.contextPaste.Enabled = Clipboard.ContainsText();
 		}
 	}
 }
