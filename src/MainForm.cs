@@ -321,7 +321,7 @@ namespace Syveren.Blogging
 			}
 			this.blogManagerBindingSource.CurrencyManager.Refresh();
 			 // select the newly completed blog from the list
-			int index = this.comboBlog.Items.IndexOf(Weblog.Current);
+			int index = Weblog.Current == null ? -1 : this.comboBlog.Items.IndexOf(Weblog.Current);
 			if (index > -1)
 			{
 				this.comboBlog.SelectedIndex = index;
@@ -337,6 +337,7 @@ namespace Syveren.Blogging
 			{
 				this.menuItemNew.Enabled = true;
 				Weblog.Current = blog;
+				this.manager.CurrentBlogTool = blog.BlogTool;
 				// A new client is created each time a weblog is selected. It is built from that
 				// weblog's tool, credentials and URL.
 				BlogClient.Current = BlogClientFactory.CreateBlogClient(blog.BlogTool, blog.UserName, blog.Password, blog.Url);
@@ -1647,6 +1648,7 @@ namespace Syveren.Blogging
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.MainForm_Closing);
 			this.Resize += new System.EventHandler(this.MainForm_Resize);
 			this.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.MainForm_HelpRequested);
+			this.KeyPreview = true;
 			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MainForm_KeyDown);
 			this.panelMain.ResumeLayout(false);
 			this.panelTop.ResumeLayout(false);

@@ -100,6 +100,7 @@ namespace Syveren.Blogging
           // http://www.vbdotnetforums.com/showthread.php?t=32240
           entryList.DataSource = null;
           entryList.Items.Clear();
+          ((CurrencyManager)BindingContext[Weblog.Current.Entries]).Refresh();
           // Reattaching the same collection makes the list show the removals that were made
           // outside the binding.
           entryList.DataSource = Weblog.Current.Entries;

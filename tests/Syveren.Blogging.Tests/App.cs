@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Serialization;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -48,6 +49,17 @@ namespace Syveren.Blogging.Tests
             form.Show();
             Application.DoEvents();
             return form;
+        }
+
+        /// <summary>
+        /// The weblogs as Weblogs.xml now holds them.
+        /// </summary>
+        public static List<Weblog> SavedWeblogs()
+        {
+            using (FileStream file = File.OpenRead(Path.Combine(SettingsFolder, "Weblogs.xml")))
+            {
+                return (List<Weblog>)new XmlSerializer(typeof(List<Weblog>)).Deserialize(file);
+            }
         }
 
         public static Weblog NewWeblog(string name, BlogTool tool, string url)

@@ -179,8 +179,7 @@ namespace Syveren.Blogging.Tests
             App.Get<TextBox>(form, "bodyTextBox").Text = "Unsaved body";
             App.Click(form, "menuItemExit");
             Assert.True(form.IsDisposed);
-            BlogManager.Instance.LoadSettings();
-            Assert.Equal("Unsaved body", Assert.Single(BlogManager.Instance.Weblogs[0].Entries).Content);
+            Assert.Equal("Unsaved body", Assert.Single(App.SavedWeblogs()[0].Entries).Content);
         }
 
         [Fact]
