@@ -135,8 +135,7 @@ namespace Syveren.Blogging
         public override BlogResult GetBlogList()
         {
             object answer;
-            BlogResult result = Call(out answer, Operation.GetBlogList, "blogger.getUsersBlogs",
-                new BlogParameter("string", appKey), new BlogParameter("string", userName), new BlogParameter("string", password));
+            BlogResult result = Call(out answer, Operation.GetBlogList, "blogger.getUsersBlogs", appKey);
             if (result.Status == OperationStatus.Success)
             {
                 foreach (Dictionary<string, object> blog in (List<object>)answer)
@@ -150,8 +149,7 @@ namespace Syveren.Blogging
         public override BlogResult GetCategories(string blogId)
         {
             object answer;
-            BlogResult result = Call(out answer, Operation.GetCategories, "metaWeblog.getCategories",
-                new BlogParameter("string", blogId), new BlogParameter("string", userName), new BlogParameter("string", password));
+            BlogResult result = Call(out answer, Operation.GetCategories, "metaWeblog.getCategories", blogId);
             if (result.Status == OperationStatus.Success)
             {
                 List<string> categories = new List<string>();
@@ -167,9 +165,7 @@ namespace Syveren.Blogging
         public override BlogResult InsertNewPost(string blogId, BlogEntry blogEntry)
         {
             object answer;
-            BlogResult result = Call(out answer, Operation.InsertNewPost, "metaWeblog.newPost",
-                new BlogParameter("string", blogId), new BlogParameter("string", userName), new BlogParameter("string", password),
-                PostParameter(blogEntry), new BlogParameter("boolean", "1"));
+            BlogResult result = Call(out answer, Operation.InsertNewPost, "metaWeblog.newPost", blogId, PostParameter(blogEntry), new BlogParameter("boolean", "1"));
             if (result.Status == OperationStatus.Success)
             {
                 result.PostId = (string)answer;
@@ -180,9 +176,7 @@ namespace Syveren.Blogging
         public override BlogResult EditPost(BlogEntry blogEntry)
         {
             object answer;
-            BlogResult result = Call(out answer, Operation.EditPost, "metaWeblog.editPost",
-                new BlogParameter("string", blogEntry.Id), new BlogParameter("string", userName), new BlogParameter("string", password),
-                PostParameter(blogEntry), new BlogParameter("boolean", "1"));
+            BlogResult result = Call(out answer, Operation.EditPost, "metaWeblog.editPost", blogEntry.Id, PostParameter(blogEntry), new BlogParameter("boolean", "1"));
             result.PostId = blogEntry.Id;
             return result;
         }
@@ -190,9 +184,7 @@ namespace Syveren.Blogging
         public override BlogResult UploadImage(string blogId, string name, byte[] bits, string imageType)
         {
             object answer;
-            BlogResult result = Call(out answer, Operation.UploadImage, "metaWeblog.newMediaObject",
-                new BlogParameter("string", blogId), new BlogParameter("string", userName), new BlogParameter("string", password),
-                new BlogParameter("struct", name, imageType, bits));
+            BlogResult result = Call(out answer, Operation.UploadImage, "metaWeblog.newMediaObject", blogId, new BlogParameter("struct", name, imageType, bits));
             if (result.Status == OperationStatus.Success)
             {
                 result.Url = (string)((Dictionary<string, object>)answer)["url"];
@@ -203,8 +195,7 @@ namespace Syveren.Blogging
         public override BlogResult GetPost(string postId)
         {
             object answer;
-            BlogResult result = Call(out answer, Operation.GetPost, "metaWeblog.getPost",
-                new BlogParameter("string", postId), new BlogParameter("string", userName), new BlogParameter("string", password));
+            BlogResult result = Call(out answer, Operation.GetPost, "metaWeblog.getPost", postId);
             if (result.Status == OperationStatus.Success)
             {
                 FillPost(result, (Dictionary<string, object>)answer);
@@ -218,9 +209,7 @@ namespace Syveren.Blogging
         public override BlogResult GetRecentPosts(string blogId, int numberOfPosts)
         {
             object answer;
-            BlogResult result = Call(out answer, Operation.GetRecentPosts, "metaWeblog.getRecentPosts",
-                new BlogParameter("string", blogId), new BlogParameter("string", userName), new BlogParameter("string", password),
-                new BlogParameter("int", numberOfPosts.ToString(CultureInfo.InvariantCulture)));
+            BlogResult result = Call(out answer, Operation.GetRecentPosts, "metaWeblog.getRecentPosts", blogId, new BlogParameter("int", numberOfPosts.ToString(CultureInfo.InvariantCulture)));
             result.BlogId = blogId;
             if (result.Status == OperationStatus.Success && ((List<object>)answer).Count > 0)
             {
@@ -232,7 +221,7 @@ namespace Syveren.Blogging
         private static void FillPost(BlogResult result, Dictionary<string, object> post)
         {
             object value;
-            result.PostId = post.TryGetValue("postid", out value) ? Convert.ToString(value, CultureInfo.InvariantCulture) : null;
+            result.PostId = post.TryGetValue("postid", out value) ? (string)value : null;
             result.Title = post.TryGetValue("title", out value) ? (string)value : null;
             result.Description = post.TryGetValue("description", out value) ? (string)value : null;
             if (post.TryGetValue("categories", out value))
@@ -260,11 +249,18 @@ namespace Syveren.Blogging
         }
 
         /// <summary>
-        /// Posts the call and reads the answer. A fault gives Failed with its faultString; a
-        /// failed connection throws to the caller.
+        /// Posts the call, whose first three parameters are the given id, the user name and the
+        /// password, and reads the answer. A fault gives Failed with its faultString; a failed
+        /// connection throws to the caller.
         /// </summary>
-        private BlogResult Call(out object answer, Operation operation, string methodName, params BlogParameter[] parameters)
+        private BlogResult Call(out object answer, Operation operation, string methodName, string id, params BlogParameter[] more)
         {
+            List<BlogParameter> parameters = new List<BlogParameter>();
+            parameters.Add(new BlogParameter("string", id));
+            parameters.Add(new BlogParameter("string", userName));
+            parameters.Add(new BlogParameter("string", password));
+            parameters.AddRange(more);
+
             MemoryStream body = new MemoryStream();
             XmlTextWriter writer = new XmlTextWriter(body, this.encoding);
             writer.WriteStartDocument();

@@ -109,11 +109,19 @@ namespace Syveren.Blogging.Tests
         }
 
         /// <summary>
-        /// The text a message box shows.
+        /// Clicks the menu item and gives the message box it shows this answer; returns the box's
+        /// text.
         /// </summary>
-        public static string MessageText(Form messageBox)
+        public static string Answer(object owner, string menuItem, DialogResult answer)
         {
-            return (string)messageBox.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(messageBox);
+            string text = null;
+            WhenShown(box =>
+            {
+                text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+                box.DialogResult = answer;
+            });
+            Click(owner, menuItem);
+            return text;
         }
     }
 }

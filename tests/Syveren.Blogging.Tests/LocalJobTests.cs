@@ -142,14 +142,7 @@ namespace Syveren.Blogging.Tests
                 App.Get<TextBox>(form, "titleTextBox").Text = "Title";
                 App.Get<TextBox>(form, "bodyTextBox").Text = "Body";
 
-                string question = null;
-                App.WhenShown(box =>
-                {
-                    question = App.MessageText(box);
-                    box.DialogResult = DialogResult.No;
-                });
-                App.Click(form, "menuPost");
-                Assert.Equal("现在发布？", question);
+                Assert.Equal("现在发布？", App.Answer(form, "menuPost", DialogResult.No));
                 Assert.Null(BlogEntry.Current.Id);
                 App.Click(form, "menuItemSaveConfig");
             }

@@ -40,14 +40,7 @@ namespace Syveren.Blogging.Tests
 
         private static string Show(Form form, string menuItem)
         {
-            string text = null;
-            App.WhenShown(box =>
-            {
-                text = App.MessageText(box);
-                box.Close();
-            });
-            App.Click(form, menuItem);
-            return text;
+            return App.Answer(form, menuItem, DialogResult.OK);
         }
 
         private static string BrowserLog(Action open)
@@ -198,14 +191,7 @@ namespace Syveren.Blogging.Tests
             Weblog dotText = DotText(), blogX = BlogX();
             using (MainForm form = App.Start(dotText, dotText, blogX))
             {
-                string question = null;
-                App.WhenShown(box =>
-                {
-                    question = App.MessageText(box);
-                    box.DialogResult = DialogResult.Yes;
-                });
-                App.Click(form, "menuItemDeleteSelectedSettings");
-                Assert.Equal("删除 dottext?", question);
+                Assert.Equal("删除 dottext?", App.Answer(form, "menuItemDeleteSelectedSettings", DialogResult.Yes));
                 Assert.Equal(blogX.UniqueId, Weblog.Current.UniqueId);
                 Assert.IsType<BlogXClient>(BlogClient.Current);
             }
