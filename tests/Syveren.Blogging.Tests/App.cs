@@ -117,11 +117,16 @@ namespace Syveren.Blogging.Tests
             string text = null;
             WhenShown(box =>
             {
-                text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+                text = MessageText(box);
                 box.DialogResult = answer;
             });
             Click(owner, menuItem);
             return text;
+        }
+
+        public static string MessageText(Form messageBox)
+        {
+            return (string)messageBox.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(messageBox);
         }
     }
 }

@@ -310,6 +310,15 @@ namespace Syveren.Blogging.Tests
             }
         }
 
+        /// <summary>
+        /// Picks the file in the picture dialog.
+        /// </summary>
+        private static void ChoosePicture(Form dialog, string path)
+        {
+            dialog.Controls.OfType<ComboBox>().Single(combo => combo.GetType() == typeof(ComboBox) && combo.Text == "").Text = path;
+            dialog.Controls.OfType<Button>().Single(button => button.Text == "Open").PerformClick();
+        }
+
         [Fact]
         public void InsertImageFromFileUploadsItAndInsertsItsUrl()
         {
@@ -323,11 +332,7 @@ namespace Syveren.Blogging.Tests
                 typeof(MenuItem).GetMethod("OnPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(App.Get<MenuItem>(form, "menuEdit"), new object[] { EventArgs.Empty });
                 Assert.True(App.Get<MenuItem>(form, "menuInsertImage").Enabled);
 
-                App.WhenShown(dialog =>
-                {
-                    dialog.Controls.OfType<ComboBox>().Single(combo => combo.GetType() == typeof(ComboBox) && combo.Text == "").Text = picture;
-                    dialog.Controls.OfType<Button>().Single(button => button.Text == "Open").PerformClick();
-                });
+                App.WhenShown(dialog => ChoosePicture(dialog, picture));
                 App.Click(form, "menuInsertImage");
 
                 string url = ((Dictionary<string, object>)BlogServer.State()["media"]).Keys.Single(path => path.EndsWith("picture.png"));
@@ -336,6 +341,26 @@ namespace Syveren.Blogging.Tests
                 {
                     Assert.Equal(File.ReadAllBytes(picture), client.DownloadData(BlogServer.Url(url)));
                 }
+            }
+
+            // A site that refuses the upload.
+            Weblog refusing = DotText();
+            refusing.Password = "wrong";
+            using (MainForm form = App.Start(refusing, refusing))
+            {
+                string message = null;
+                App.WhenShown(dialog =>
+                {
+                    App.WhenShown(box =>
+                    {
+                        message = App.MessageText(box);
+                        box.Close();
+                    });
+                    ChoosePicture(dialog, picture);
+                });
+                App.Click(form, "menuInsertImage");
+                Assert.Equal("所选的站点不支持此选项", message);
+                Assert.Equal("", App.Get<TextBox>(form, "bodyTextBox").Text);
             }
         }
 
