@@ -82,6 +82,7 @@ namespace Syveren.Blogging
             set { current = value; }
         }
     }
+
     /// <summary>
     /// Talks the MetaWeblog API over XML-RPC: each call is an HTTP POST of a methodCall to the
     /// endpoint, written in the encoding the tool expects.
@@ -366,8 +367,7 @@ namespace Syveren.Blogging
         }
 
         /// <summary>
-        /// A struct becomes a dictionary, an array a list, a boolean a bool, base64 its bytes, and
-        /// any other value its text.
+        /// A struct becomes a dictionary, an array a list, and any other value its text.
         /// </summary>
         private static object ReadValue(XmlElement value)
         {
@@ -393,12 +393,6 @@ namespace Syveren.Blogging
                         items.Add(ReadValue(item));
                     }
                     return items;
-
-                case "boolean":
-                    return typed.InnerText.Trim() == "1";
-
-                case "base64":
-                    return Convert.FromBase64String(typed.InnerText);
 
                 default:
                     return typed.InnerText;
