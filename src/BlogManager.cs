@@ -330,9 +330,8 @@ namespace Syveren.Blogging
                             //
                             string rsdPageContents = string.Empty;
 
-                            // The href is used as it stands. A relative RSD path makes Create
-                            // throw, and the catch then turns that into an empty result.
-                            request = (HttpWebRequest)HttpWebRequest.Create(hrefMatch.Groups["rsdFile"].Value);
+                            // A relative RSD path is resolved against the blog URL.
+                            request = (HttpWebRequest)HttpWebRequest.Create(new Uri(new Uri(blogUrl), hrefMatch.Groups["rsdFile"].Value));
                             request.Method = "GET";
 
                             using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())

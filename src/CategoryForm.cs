@@ -233,6 +233,7 @@ namespace Syveren.Blogging
         #region Public Properties
         /// <summary>
         /// Returns whatever the box holds, whether Done or Cancel closed the form. It may be empty.
+        /// Done closes the form with DialogResult.OK, Cancel with DialogResult.Cancel.
         /// </summary>
         public string Category
         {
@@ -260,6 +261,7 @@ namespace Syveren.Blogging
 
         private void menuItemDone_Click(object sender, EventArgs e)
         {
+            this.DialogResult = DialogResult.OK;
             Close();
         }
 

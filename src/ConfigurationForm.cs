@@ -156,6 +156,7 @@ namespace Syveren.Blogging
 		{
 			blogList.Items.Clear();
 			blogList.Items.Add( "请选择博客" );
+			blogResult = null;
 
 			if( !urlTextBox.Text.ToLower().StartsWith( "http" ) )
 			{
@@ -184,8 +185,8 @@ namespace Syveren.Blogging
 			}
 			finally
 			{
-				// This runs even after a failure or an exception. Because blogResult may still
-				// hold a list from an earlier attempt, that list can be shown again.
+				// This runs even after a failure or an exception. blogResult was cleared above, so
+				// a list from an earlier attempt is not shown again.
 				if( blogResult != null && blogResult.BlogList.Count > 0 )
 				{
 					foreach( string key in blogResult.BlogList.Keys )

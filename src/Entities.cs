@@ -34,13 +34,13 @@ namespace Syveren.Blogging
         public string Url
         {
             get { return this.url; }
-            // The PropertyChanged event is raised before the field is updated.
+            // The PropertyChanged event is raised after the field is updated.
             set 
             {
                 if (this.url != value)
                 {
-                    this.NotifyPropertyChanged("Url");
                     this.url = value;
+                    this.NotifyPropertyChanged("Url");
                 }
             }
         }
@@ -55,8 +55,8 @@ namespace Syveren.Blogging
             {
                 if (this.blogUrl != value)
                 {
-                    this.NotifyPropertyChanged("BlogUrl");
                     this.blogUrl = value;
+                    this.NotifyPropertyChanged("BlogUrl");
                 }
             }
         }
@@ -75,8 +75,8 @@ namespace Syveren.Blogging
                 // the display name keeps following later changes to Name.
                 if (this.displayName != value && (!string.IsNullOrEmpty(this.displayName) || value != this.name))
                 {
-                    this.NotifyPropertyChanged("DisplayName");
                     this.displayName = value;
+                    this.NotifyPropertyChanged("DisplayName");
                 }
             }
         }
@@ -92,8 +92,8 @@ namespace Syveren.Blogging
             {
                 if (this.name != value)
                 {
-                    this.NotifyPropertyChanged("Name");
                     this.name = value;
+                    this.NotifyPropertyChanged("Name");
                 }
             }
         }
@@ -109,8 +109,8 @@ namespace Syveren.Blogging
             {
                 if (this.id != value)
                 {
-                    this.NotifyPropertyChanged("Id");
                     this.id = value;
+                    this.NotifyPropertyChanged("Id");
                 }
             }
         }
@@ -126,8 +126,8 @@ namespace Syveren.Blogging
             {
                 if (this.blogTool != value)
                 {
-                    this.NotifyPropertyChanged("BlogTool");
                     this.blogTool = value;
+                    this.NotifyPropertyChanged("BlogTool");
                 }
             }
         }
@@ -143,10 +143,8 @@ namespace Syveren.Blogging
             {
                 if (this.userName != value)
                 {
-                    // The change notification for this property is raised under this string, not
-                    // "UserName", so listeners must match it exactly.
-                    this.NotifyPropertyChanged("用户名");
                     this.userName = value;
+                    this.NotifyPropertyChanged("UserName");
                 }
             }
         }
@@ -162,10 +160,8 @@ namespace Syveren.Blogging
             {
                 if (this.password != value)
                 {
-                    // The change notification for this property is raised under this string, not
-                    // "Password".
-                    this.NotifyPropertyChanged("密码");
                     this.password = value;
+                    this.NotifyPropertyChanged("Password");
                 }
             }
         }
@@ -280,7 +276,7 @@ namespace Syveren.Blogging
         /// </summary>
         /// <param name="datePublishedAsString">String date in the format 5 May 2002 16:15:06.</param>
         public BlogEntry(string title, string content, string datePublishedAsString)
-            : this(title, content, DateTime.Parse(datePublishedAsString))
+            : this(title, content, DateTime.Parse(datePublishedAsString, CultureInfo.InvariantCulture))
         {
         }
 

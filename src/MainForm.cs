@@ -360,6 +360,8 @@ namespace Syveren.Blogging
 					this.menuItemCategories.MenuItems.Clear();
 					this.menuItemCategories.Enabled = true;
 					this.menuItemCategories.Text = "类别";
+					// Removed first, so that selecting a BlogX weblog again adds no second handler.
+					this.menuItemCategories.Click -= new EventHandler(menuItemCategories_Click);
 					this.menuItemCategories.Click += new EventHandler(menuItemCategories_Click);
 				}
 				else
@@ -469,8 +471,8 @@ namespace Syveren.Blogging
 		{
 			using (CategoryForm form = new CategoryForm(this))
 			{
-				form.ShowDialog();
-				if (BlogEntry.Current != null)
+				// Only Done takes the category; Cancel keeps the entry's categories as they were.
+				if (form.ShowDialog() == DialogResult.OK && BlogEntry.Current != null)
 				{
 					// This path keeps exactly one category, replacing any earlier ones.
 					BlogEntry.Current.Categories.Clear();
@@ -1069,7 +1071,7 @@ namespace Syveren.Blogging
 			{
 				imageType = "image/png";
 			}
-			using (FileStream fs = new FileStream(fileName, FileMode.Open))
+			using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
 			{
 				// The whole file is read into memory before uploading. The length is cast to int.
 				buffer = new byte[(int)fi.Length];

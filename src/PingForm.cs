@@ -417,9 +417,9 @@ namespace Syveren.Blogging
 							// Repaints the label now, since the blocking Ping call below stops it
 							// from painting.
 							labelPingProgress.Refresh();
-							// The site name and URL come from Weblog.Current, not from the text in
+							// The site name comes from Weblog.Current, the URL from the text in
 							// urlTextBox.
-							XmlRpcPinger pinger = new XmlRpcPinger(checkBox.Tag as string, Weblog.Current.Name, Weblog.Current.BlogUrl);
+							XmlRpcPinger pinger = new XmlRpcPinger(checkBox.Tag as string, Weblog.Current.Name, urlTextBox.Text);
 							// The inner finally resets the cursor after each server, so it is set
 							// to the wait cursor again before every ping.
 							Cursor.Current = Cursors.WaitCursor;

@@ -166,11 +166,13 @@ namespace Syveren.Blogging
                 List<string> tags = BlogEntry.Current.Tags;
                 tags.AddRange(tagBox.Text.Split(','));
 
-                // Split keeps empty pieces, so " a, ,b" gives "a", "", "b" after trimming.
+                // Split keeps empty pieces, so " a, ,b" gives "a", "", "b" after trimming; the
+                // empty ones are then dropped.
                 for (int index = 0; index < tags.Count; index++)
                 {
                     tags[index] = tags[index].Trim();
                 }
+                tags.RemoveAll(delegate(string tag) { return tag.Length == 0; });
             }
         }
 

@@ -92,7 +92,7 @@ namespace Syveren.Blogging
 		public void Ping()
 		{
 			MemoryStream ms = new MemoryStream();
-			XmlTextWriter writer = new XmlTextWriter(ms, System.Text.Encoding.ASCII);
+			XmlTextWriter writer = new XmlTextWriter(ms, new UTF8Encoding(false));
 
 			// Initialise POST request
 			HttpWebRequest request = (HttpWebRequest) HttpWebRequest.Create(hostName);
@@ -121,6 +121,10 @@ namespace Syveren.Blogging
 			stream.Close();
 			ms.Close();
 			writer.Close();
+
+			// Reading the response frees the connection for the next ping and lets a server error
+			// throw to the caller.
+			request.GetResponse().Close();
 		}
 
 		/// <summary>

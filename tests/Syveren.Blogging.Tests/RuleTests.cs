@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text;
 using Xunit;
 
@@ -29,6 +30,18 @@ namespace Syveren.Blogging.Tests
             Assert.Equal("<strong>x</strong><br /><br /><div>Technorati tags: "
                 + "<a href=\"http://technorati.com/tag/web+log\" rel=\"tag\">web log</a>, "
                 + "<a href=\"http://technorati.com/tag/its\" rel=\"tag\">it's</a></div>", entry.ContentToHtml());
+        }
+
+        [Fact]
+        public void WeblogRaisesPropertyChangedWithTheNewValueInPlace()
+        {
+            // A listener reads the property by the name the event carries, as a binding does.
+            Weblog weblog = new Weblog();
+            List<string> seen = new List<string>();
+            weblog.PropertyChanged += (sender, e) => seen.Add(e.PropertyName + "=" + sender.GetType().GetProperty(e.PropertyName).GetValue(sender, null));
+            weblog.DisplayName = "日记";
+            weblog.Url = "http://127.0.0.1:9/";
+            Assert.Equal(new[] { "DisplayName=日记", "Url=http://127.0.0.1:9/" }, seen);
         }
 
         [Fact]

@@ -201,7 +201,7 @@ namespace Syveren.Blogging.Tests
         [Fact]
         public void SwitchingWeblogMakesItsClientAndAFreshEntry()
         {
-            using (MainForm form = App.Start(DotText(), DotText(), BlogX()))
+            using (MainForm form = App.Start(DotText(), DotText(), BlogX(), BlogServer.Weblog("blogx2", BlogTool.BlogX, "/BlogXEditing.asmx")))
             {
                 BlogEntry first = BlogEntry.Current;
                 ComboBox combo = App.Get<ComboBox>(form, "comboBlog");
@@ -212,6 +212,25 @@ namespace Syveren.Blogging.Tests
                 // BlogX has no categories to load: the item opens the category dialog instead.
                 Assert.Empty(SubMenu(form, "menuItemCategories"));
                 Assert.True(App.Get<MenuItem>(form, "menuItemCategories").Enabled);
+
+                // After a second BlogX weblog is selected, a click still opens one dialog.
+                combo.SelectedIndex = 2;
+                Application.DoEvents();
+                HashSet<Form> opened = new HashSet<Form>();
+                using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer())
+                {
+                    closer.Interval = 50;
+                    closer.Tick += delegate
+                    {
+                        foreach (CategoryForm dialog in Application.OpenForms.OfType<CategoryForm>().Where(open => open.Visible && opened.Add(open)).ToArray())
+                        {
+                            dialog.Close();
+                        }
+                    };
+                    closer.Start();
+                    App.Click(form, "menuItemCategories");
+                }
+                Assert.Single(opened);
 
                 combo.SelectedIndex = 0;
                 Application.DoEvents();
@@ -234,6 +253,13 @@ namespace Syveren.Blogging.Tests
                         {
                             App.Get<TextBox>(dialog, "categoryTextBox").Text = "随笔";
                             App.Click(dialog, "menuItemDone");
+                        });
+                        App.Click(form, "menuItemCategories");
+                        // Cancel keeps the category taken with Done.
+                        App.WhenShown(dialog =>
+                        {
+                            App.Get<TextBox>(dialog, "categoryTextBox").Text = "草稿";
+                            App.Click(dialog, "menuItemCancel");
                         });
                         App.Click(form, "menuItemCategories");
                     }
@@ -408,6 +434,7 @@ namespace Syveren.Blogging.Tests
         public void PingSendsTheWeblogToEachCheckedServerAndReportsAFailedOne()
         {
             Weblog weblog = DotText();
+            weblog.Name = "日记";
             using (MainForm form = App.Start(weblog, weblog))
             {
                 IWebProxy proxy = WebRequest.DefaultWebProxy;
@@ -425,9 +452,15 @@ namespace Syveren.Blogging.Tests
                         App.Click(dialog, "menuItemPing");
                         progress = App.Get<Label>(dialog, "labelPingProgress").Text;
 
-                        App.Get<CheckBox>(dialog, "checkTechnorati").Checked = false;
+                        // The URL as edited in the box is the one announced.
                         App.Get<CheckBox>(dialog, "checkWeblogsCom").Checked = false;
                         App.Get<CheckBox>(dialog, "checkYahoo").Checked = false;
+                        App.Get<CheckBox>(dialog, "checkFeedster").Checked = false;
+                        App.Get<TextBox>(dialog, "urlTextBox").Text = BlogServer.Url("/edited/");
+                        App.Click(dialog, "menuItemPing");
+
+                        App.Get<CheckBox>(dialog, "checkTechnorati").Checked = false;
+                        App.Get<CheckBox>(dialog, "checkFeedster").Checked = true;
                         WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:9/");
                         failure = Show(dialog, "menuItemPing");
                         App.Click(dialog, "menuItemCancel");
@@ -441,9 +474,17 @@ namespace Syveren.Blogging.Tests
                 Assert.Equal("  Servers pinged", progress);
                 Assert.Equal("连接到您的博客站点发生问题。 \r\n 请检查您是否已连接到互联网", failure);
                 var pings = ((object[])BlogServer.State()["pings"]).Cast<Dictionary<string, object>>().ToArray();
-                Assert.Equal(new[] { "rpc.technorati.com", "rpc.weblogs.com", "api.my.yahoo.com", "api.feedster.com" }, pings.Select(ping => (string)ping["host"]));
-                Assert.All(pings, ping => Assert.Equal(new object[] { "dottext", weblog.BlogUrl }, new[] { ping["name"], ping["url"] }));
+                Assert.Equal(new[] { "rpc.technorati.com", "rpc.weblogs.com", "api.my.yahoo.com", "api.feedster.com", "rpc.technorati.com" }, pings.Select(ping => (string)ping["host"]));
+                Assert.All(pings.Take(4), ping => Assert.Equal(new object[] { "日记", weblog.BlogUrl }, new[] { ping["name"], ping["url"] }));
+                Assert.Equal(BlogServer.Url("/edited/"), pings[4]["url"]);
             }
+
+            // Pings to one server, one after another, each get through.
+            for (int round = 0; round < 3; round++)
+            {
+                new XmlRpcPinger(BlogServer.Url("/RPC2"), "日记", weblog.BlogUrl).Ping();
+            }
+            Assert.Equal(8, ((object[])BlogServer.State()["pings"]).Length);
         }
 
         [Fact]
