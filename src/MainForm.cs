@@ -100,7 +100,7 @@ namespace Syveren.Blogging
 			}
 			// Registering the input panel in the container means Dispose also disposes it. The
 			// container is created here if InitializeComponent left it null.
-			components.Add((Component)inputPanel);
+			components.Add(inputPanel);
 
 			manager = BlogManager.Instance;
 
@@ -415,7 +415,7 @@ namespace Syveren.Blogging
 						this.menuItemCategories.Enabled = true;
 					}
 				}
-				catch (Exception ex)
+				catch
 				{
 					// A thrown fetch error is handled the same as a failed status, with a retry
 					// item.
@@ -424,7 +424,6 @@ namespace Syveren.Blogging
 					item.Click += new EventHandler(LoadCategories);
 					menuItemCategories.MenuItems.Add(item);
 					this.menuItemCategories.Enabled = true;
-					string error = ex.Message;
 				}
 			}
 			else
@@ -1113,8 +1112,7 @@ namespace Syveren.Blogging
 					return;
 				}
 
-				string fileName = fileDialog.FileName;
-				this.InsertImageFromFile(fileName);
+				this.InsertImageFromFile(fileDialog.FileName);
 			}
 		}
 
