@@ -30,7 +30,7 @@ namespace Syveren.Blogging
 		private System.Windows.Forms.ContextMenu contextMenu;
 		private System.Windows.Forms.MenuItem contextPaste;
 		private System.Windows.Forms.Label labelServers;
-		private Panel panelServerHeade;
+		private Panel panelServerHeader;
 		private Panel panel1;
 		private CheckBox checkTechnorati;
 		private CheckBox checkWeblogsCom;
@@ -77,14 +77,14 @@ namespace Syveren.Blogging
 			this.contextCopy = new System.Windows.Forms.MenuItem();
 			this.contextPaste = new System.Windows.Forms.MenuItem();
 			this.labelServers = new System.Windows.Forms.Label();
-			this.panelServerHeade = new System.Windows.Forms.Panel();
+			this.panelServerHeader = new System.Windows.Forms.Panel();
 			this.labelPingProgress = new System.Windows.Forms.Label();
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.checkFeedster = new System.Windows.Forms.CheckBox();
 			this.checkTechnorati = new System.Windows.Forms.CheckBox();
 			this.checkWeblogsCom = new System.Windows.Forms.CheckBox();
 			this.checkYahoo = new System.Windows.Forms.CheckBox();
-			this.panelServerHeade.SuspendLayout();
+			this.panelServerHeader.SuspendLayout();
 			this.panel1.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -190,14 +190,14 @@ namespace Syveren.Blogging
 			this.labelServers.Size = new System.Drawing.Size(91, 17);
 			this.labelServers.Text = "Ping Servers:";
 			// 
-			// panelServerHeade
+			// panelServerHeader
 			// 
-			this.panelServerHeade.Controls.Add(this.labelPingProgress);
-			this.panelServerHeade.Controls.Add(this.labelServers);
-			this.panelServerHeade.Dock = System.Windows.Forms.DockStyle.Top;
-			this.panelServerHeade.Location = new System.Drawing.Point(0, 38);
-			this.panelServerHeade.Name = "panelServerHeade";
-			this.panelServerHeade.Size = new System.Drawing.Size(240, 17);
+			this.panelServerHeader.Controls.Add(this.labelPingProgress);
+			this.panelServerHeader.Controls.Add(this.labelServers);
+			this.panelServerHeader.Dock = System.Windows.Forms.DockStyle.Top;
+			this.panelServerHeader.Location = new System.Drawing.Point(0, 38);
+			this.panelServerHeader.Name = "panelServerHeader";
+			this.panelServerHeader.Size = new System.Drawing.Size(240, 17);
 			// 
 			// labelPingProgress
 			// 
@@ -263,7 +263,7 @@ namespace Syveren.Blogging
 			this.AutoScroll = true;
 			this.ClientSize = new System.Drawing.Size(240, 268);
 			this.Controls.Add(this.panel1);
-			this.Controls.Add(this.panelServerHeade);
+			this.Controls.Add(this.panelServerHeader);
 			this.Controls.Add(this.urlTextBox);
 			this.Controls.Add(this.urlLabel);
 			this.Menu = this.mainMenu;
@@ -271,7 +271,7 @@ namespace Syveren.Blogging
 			this.Name = "PingForm";
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.PingForm_Closing);
 			this.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.PingForm_HelpRequested);
-			this.panelServerHeade.ResumeLayout(false);
+			this.panelServerHeader.ResumeLayout(false);
 			this.panel1.ResumeLayout(false);
 			this.ResumeLayout(false);
 

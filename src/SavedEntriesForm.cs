@@ -24,7 +24,7 @@ namespace Syveren.Blogging
         private System.Windows.Forms.MenuItem menuItemDelete;
         private System.Windows.Forms.MenuItem menuClear;
         private BlogEntry selectedEntry;
-        private bool deleting;
+        private bool entriesRemoved;
         private bool editing;
         private BlogManager manager = BlogManager.Instance;
  
@@ -46,8 +46,8 @@ namespace Syveren.Blogging
 
       public bool EntriesRemoved
       {
-          get { return deleting; }
-          set { deleting = value; }
+          get { return entriesRemoved; }
+          set { entriesRemoved = value; }
       }
 
       public bool IsEditing
@@ -88,7 +88,7 @@ namespace Syveren.Blogging
       private void DeleteEntry()
       {
           // Marks the list as changed so that closing saves the weblogs.
-          deleting = true;
+          entriesRemoved = true;
           selectedEntry = this.entryList.SelectedItem as BlogEntry;
           Weblog.Current.Entries.Remove(selectedEntry);
           ResetDataSource();
@@ -118,7 +118,7 @@ namespace Syveren.Blogging
           Weblog.Current.Entries.Clear();
           ResetDataSource();
           // Set even when the list was already empty, so closing saves the cleared state.
-          deleting = true;
+          entriesRemoved = true;
       }
 
       private void menuDone_Click(object sender, EventArgs e)
